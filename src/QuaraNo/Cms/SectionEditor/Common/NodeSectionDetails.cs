@@ -1,0 +1,54 @@
+using Microsoft.AspNetCore.Mvc.ModelBinding;
+using Newtonsoft.Json;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using QuaraNo.Cms.Entities;
+using QuaraNo.Cms.Nodes;
+using QuaraNo.Orm.Entities;
+
+namespace QuaraNo.Cms.SectionEditor.Common
+{
+	/// <summary>
+	/// One section row: its node, its view, its position and its serialized view model.
+	/// </summary>
+	public class NodeSectionDetails
+	{
+		[EntityProjector(true)]
+		[NodeField(NodeFieldIndex.Id)]
+		public uint? Id { get; set; }
+
+		[NodeField(NodeFieldIndex.FkCmsNodesViews)]
+		public uint? FkSection { get; set; }
+
+		/// <summary>
+		/// Prio is kept as the node's position and sets the section order.
+		/// </summary>
+		[NodeField(NodeFieldIndex.Position)]
+		public uint? Prio { get; set; }
+
+		[NodesViewsField(NodesViewsFieldIndex.UID)]
+		public string SectionUID { get; set; }
+
+		public SectionViewDescriptor ViewRenderer { get; set; }
+
+		/// <summary>
+		/// Stored as JSON in the node's serialized value and kept out of binding and data
+		/// contracts; the client sends ViewModel instead.
+		/// </summary>
+		[BindNever]
+		[IgnoreDataMember]
+		[NodeField(NodeFieldIndex.ValueSerialized)]
+		public string ViewModelSerialized
+		{
+			get => JsonConvert.SerializeObject(ViewModel);
+			// Null stays null; other text is parsed without a target type, so ViewModel holds
+			// untyped JSON until converted.
+			set => ViewModel = value == null ? null : JsonConvert.DeserializeObject(value);
+		}
+
+		public object ViewModel { get; set; }
+
+		[EntityProjector]
+		public List<SectionMediaModel> Media { get; set; }
+	}
+}
