@@ -1,3 +1,4 @@
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCoreGeneratedDocument.Portal_Views_SectionEditor_SectionEditor), @"mvc.1.0.view", @"/Portal/Views/SectionEditor/SectionEditor.cshtml")]
 namespace AspNetCoreGeneratedDocument
 {
     using global::Microsoft.AspNetCore.Mvc;

@@ -1,3 +1,4 @@
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCoreGeneratedDocument.Portal_Views_SectionEditor_Templates_TemplateBodyClass), @"mvc.1.0.view", @"/Portal/Views/SectionEditor/Templates/TemplateBodyClass.cshtml")]
 namespace AspNetCoreGeneratedDocument
 {
     using global::Microsoft.AspNetCore.Mvc;
@@ -9,7 +10,7 @@ namespace AspNetCoreGeneratedDocument
     /// The editor matches blocks to their descriptor by this UID, comparing it with each block's
     /// SectionUID.
     /// </summary>
-    [QuaraNo.Cms.Portal.Nodes.Common.Attributes.SectionDescriptorAttribute(UID="68CB42E8-4005-4FA4-A578-D48FE9F53F12", Label="Body class", EditorPath="~/Portal/Views/SectionEditor/Forms/TemplateBodyClass.cshtml")]
+    [QuaraNo.Cms.SectionEditor.Common.Attributes.SectionDescriptorAttribute(UID="68CB42E8-4005-4FA4-A578-D48FE9F53F12", Label="Body class", EditorPath="~/Portal/Views/SectionEditor/Forms/TemplateBodyClass.cshtml")]
     [global::Microsoft.AspNetCore.Razor.Hosting.RazorSourceChecksumAttribute(@"Sha256", @"a06ff26f1e7ec00ee20cc00803b9a6d17ff6b4670e7b11e25dbae47a422067cf", @"/Portal/Views/SectionEditor/Templates/TemplateBodyClass.cshtml")]
     [global::Microsoft.AspNetCore.Razor.Hosting.RazorSourceChecksumAttribute(@"Sha256", @"b53fba091d3173b1ae37d28dff4ef6113158b99ba3fb204f69d82e160cd08d00", @"/Portal/Views/_ViewImports.cshtml")]
     [global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemMetadataAttribute("Identifier", "/Portal/Views/SectionEditor/Templates/TemplateBodyClass.cshtml")]

@@ -1,3 +1,4 @@
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCoreGeneratedDocument.Portal_Views_SectionEditor_Forms_TemplateChildNodeBoxes), @"mvc.1.0.view", @"/Portal/Views/SectionEditor/Forms/TemplateChildNodeBoxes.cshtml")]
 #pragma warning disable 1591
 
 namespace AspNetCoreGeneratedDocument

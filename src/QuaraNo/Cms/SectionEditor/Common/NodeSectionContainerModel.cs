@@ -13,7 +13,7 @@ namespace QuaraNo.Cms.SectionEditor.Common
 		/// The node id is stored in the sections' parent field.
 		/// </summary>
 		[EntityProjector(true)]
-		[NodeField(NodeFieldIndex.FkParent)]
+		[NodeField(NodeFieldIndex.PkId)]
 		public uint? PkNode { get; set; }
 
 		[EntityProjector]

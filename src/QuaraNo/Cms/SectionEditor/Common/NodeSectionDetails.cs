@@ -17,18 +17,22 @@ namespace QuaraNo.Cms.SectionEditor.Common
 		[NodeField(NodeFieldIndex.Id)]
 		public uint? Id { get; set; }
 
-		[NodeField(NodeFieldIndex.FkCmsNodesViews)]
+		[NodeField(NodeFieldIndex.FkView)]
 		public uint? FkSection { get; set; }
 
 		/// <summary>
 		/// Prio is kept as the node's position and sets the section order.
 		/// </summary>
-		[NodeField(NodeFieldIndex.Position)]
+		[NodeField(NodeFieldIndex.Prio)]
 		public uint? Prio { get; set; }
 
-		[NodesViewsField(NodesViewsFieldIndex.UID)]
+		[NodesViewsField(NodesViewsFieldIndex.Guid)]
 		public string SectionUID { get; set; }
 
+		/// <summary>
+		/// Filled from the section's joined view row.
+		/// </summary>
+		[EntityProjector]
 		public SectionViewDescriptor ViewRenderer { get; set; }
 
 		/// <summary>
@@ -37,7 +41,7 @@ namespace QuaraNo.Cms.SectionEditor.Common
 		/// </summary>
 		[BindNever]
 		[IgnoreDataMember]
-		[NodeField(NodeFieldIndex.ValueSerialized)]
+		[NodeField(NodeFieldIndex.Article)]
 		public string ViewModelSerialized
 		{
 			get => JsonConvert.SerializeObject(ViewModel);

@@ -18,10 +18,7 @@ using QuaraNo.Cms.Entities;
 using QuaraNo.Cms.Html;
 using QuaraNo.Cms.MediaBrowser.Common;
 using QuaraNo.Cms.Nodes;
-using QuaraNo.Cms.Portal.Nodes.Common;
-using QuaraNo.Cms.Portal.Nodes.Common.SubNode;
 using QuaraNo.Cms.Requests;
-using QuaraNo.Cms.Services.OrderBy;
 using QuaraNo.Cms.Views;
 using QuaraNo.Common;
 using QuaraNo.Common.Caching;
@@ -349,6 +346,12 @@ public class SectionEditorService : ICacheControl, ICmsService
                 object viewModelInstance = (sectionDetails.ViewModel != null && sectionDescriptorType.ViewModelType != typeof(object) && sectionDetails.ViewModel is JObject jObject && jObject.HasValues)
                     ? ((JToken)jObject).ToObject(sectionDescriptorType.ViewModelType)
                     : null;
+
+                // A new section is stored first, so the media links it syncs point at its Id.
+                if (!sectionEntity.Id.HasValue)
+                {
+                    sectionEntity.Save(entityHelper);
+                }
 
                 if (viewModelInstance is ISectionSyncMedia mediaSync)
                 {

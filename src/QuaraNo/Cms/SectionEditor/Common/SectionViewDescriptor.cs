@@ -16,7 +16,7 @@ namespace QuaraNo.Cms.SectionEditor.Common
 		[NodesViewsField(NodesViewsFieldIndex.Id)]
 		public virtual uint? Id { get; set; }
 
-		[NodesViewsField(NodesViewsFieldIndex.UID)]
+		[NodesViewsField(NodesViewsFieldIndex.Guid)]
 		public virtual Guid? UID { get; set; }
 		public virtual string Icon { get; set; }
 

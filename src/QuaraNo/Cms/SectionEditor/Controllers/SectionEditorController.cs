@@ -37,7 +37,7 @@ namespace QuaraNo.Cms.SectionEditor.Controllers
 			// Render descriptors go with the data so the client can draw each section's editor.
 			response.FormData = new
 			{
-				SectionRenderDescriptors = SectionEditorService.SectionViewDescriptors(RequestContext)
+				Sections = SectionEditorService.SectionViewDescriptors(RequestContext)
 			};
 			return Json(response);
 		}
@@ -60,7 +60,7 @@ namespace QuaraNo.Cms.SectionEditor.Controllers
 				response.Succes = response.Data != null;
 				response.FormData = new
 				{
-					SectionRenderDescriptors = SectionEditorService.SectionViewDescriptors(RequestContext)
+					Sections = SectionEditorService.SectionViewDescriptors(RequestContext)
 				};
 			}
 			else

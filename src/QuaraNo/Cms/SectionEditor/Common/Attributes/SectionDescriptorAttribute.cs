@@ -11,10 +11,10 @@ namespace QuaraNo.Cms.SectionEditor.Common.Attributes
     public class SectionDescriptorAttribute : ViewDescriptorAttribute
     {
         /// <summary>
-        /// Overrides the base default so section editors start as EditSection unless set
-        /// explicitly.
+        /// Overrides the base default so section views are catalogued as Section, the type the
+        /// section overview lists, unless set explicitly.
         /// </summary>
-        public override eNodeViewType ViewType { get; set; } = eNodeViewType.EditSection;
+        public override eNodeViewType ViewType { get; set; } = eNodeViewType.Section;
 
         public virtual string EditorPath { get; set; }
 
