@@ -19,11 +19,12 @@ public class ExampleHost : WebApplicationFactory<PageController>
 		return client;
 	}
 
-	/// <summary>A page of its own, so tests sharing the in-memory store do not meet.</summary>
+	/// <summary>A page of its own, shown through the section view, so tests sharing the in-memory store do not meet.</summary>
 	public static uint NewPage()
 	{
 		using var entityHelper = EntityHelper.Create();
-		var page = new NodeEntity { ContentType = eNodeContentType.Page, State = eNodeState.Active };
+		var sectionView = entityHelper.FetchEntity<NodeViewEntity>(NodeViewFields.Guid == new Guid("07c28a74-9f70-4102-934b-9eed93795035"));
+		var page = new NodeEntity { ContentType = eNodeContentType.Page, State = eNodeState.Active, FkView = sectionView.Id };
 		page.Save(entityHelper);
 		return page.Id.Value;
 	}

@@ -57,9 +57,10 @@ namespace QuaraNo.Cms.SectionEditor.Common
 				attributes.Add("title", title);
 			}
 
+			// Full screen only when asked, as the bare attribute.
 			if (allowFullScreen)
 			{
-				attributes.Add("allowFullScreen", "allowFullScreen");
+				attributes.Add("allowfullscreen", null);
 			}
 
 			// Origin uses the current request's domain and always https.
@@ -67,8 +68,6 @@ namespace QuaraNo.Cms.SectionEditor.Common
 			attributes.Add("src", url);
 			attributes.Add("frameborder", "0");
 			attributes.Add("allow", "accelerometer; autoplay; encrypted-media; gyroscope; picture-in-picture");
-			// Added unconditionally, so full screen is allowed even when allowFullScreen is false.
-			attributes.Add("allowfullscreen", null);
 
 			return SimpleXmlTagGenerator.Create("iframe", attributes);
 		}
