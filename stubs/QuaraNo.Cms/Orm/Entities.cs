@@ -12,15 +12,13 @@ namespace QuaraNo.Cms.Entities
 
 	public enum eNodeState
 	{
-		Inactive,
 		Active
 	}
 
 	public enum eNodeViewType
 	{
 		Views,
-		Section,
-		EditSection
+		Section
 	}
 
 	public static class NodeFields
@@ -56,7 +54,6 @@ namespace QuaraNo.Cms.Entities
 	public static class NodeMediaFields
 	{
 		public static readonly Table Table = new("NodeMedia");
-		public static readonly EntityField Id = new(Table, nameof(Id));
 		public static readonly EntityField FkCmsNode = new(Table, nameof(FkCmsNode));
 		public static readonly EntityField FkCmsMediaLibrary = new(Table, nameof(FkCmsMediaLibrary));
 		public static readonly EntityField Title = new(Table, nameof(Title));
@@ -72,10 +69,10 @@ namespace QuaraNo.Cms.Entities
 		public static readonly EntityField Description = new(Table, nameof(Description));
 	}
 
-	public enum NodeFieldIndex { Id, PkId, ContentType, State, FkView, Prio, Label, Article, DateCreated, DateModified }
-	public enum NodesViewsFieldIndex { Id, Guid, ViewType, Label, Description, ViewPath, EditorPath, ViewModelType }
-	public enum NodeMediaFieldIndex { Id, FkCmsNode, FkCmsMediaLibrary, Title, Url, Description }
-	public enum MediaLibraryFieldIndex { Id, Filename, Description }
+	public enum NodeFieldIndex { Id, PkId, FkView, Prio, Article }
+	public enum NodesViewsFieldIndex { Id, Guid, Label, ViewPath, EditorPath }
+	public enum NodeMediaFieldIndex { FkCmsMediaLibrary, Title, Url, Description }
+	public enum MediaLibraryFieldIndex { Filename, Description }
 
 	/// <summary>Each index names the column of the same name.</summary>
 	public class NodeFieldAttribute(NodeFieldIndex index) : EntityFieldAttribute
