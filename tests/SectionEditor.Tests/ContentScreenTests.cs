@@ -3,15 +3,17 @@ using System.Net;
 namespace SectionEditor.Tests;
 
 /// <summary>The "Section editor" tab on the portal's content screen of a page.</summary>
-public class ContentScreenTests(ExampleHost host) : IClassFixture<ExampleHost>
+[Collection(nameof(ExampleHost))]
+public class ContentScreenTests(ExampleHost host)
 {
 	[Fact]
 	public async Task TheContentScreenShowsTheTabWithItsUrlsFormsAndScripts()
 	{
+		var client = await host.SignedInClient();
 		var page = ExampleHost.NewPage();
 		Assert.Equal(HttpStatusCode.Unauthorized, (await host.CreateClient().GetAsync("/Portal/Content/" + page)).StatusCode);
 
-		var html = await (await host.SignedInClient()).GetStringAsync("/Portal/Content/" + page);
+		var html = await client.GetStringAsync("/Portal/Content/" + page);
 
 		Assert.Contains("<div class=\"cms-tab\" data-form-reference=\"sectionEditor\">", html);
 		Assert.Contains("<ul class=\"overview section-editor\"></ul>", html);

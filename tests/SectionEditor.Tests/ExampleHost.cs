@@ -7,6 +7,10 @@ using QuaraNo.Orm.Entities;
 
 namespace SectionEditor.Tests;
 
+/// <summary>One example host for all tests: like the CMS, one host keeps the in-memory store.</summary>
+[CollectionDefinition(nameof(ExampleHost))]
+public class ExampleHostCollection : ICollectionFixture<ExampleHost>;
+
 /// <summary>The example host, started in-process the way the README starts it.</summary>
 public class ExampleHost : WebApplicationFactory<PageController>
 {

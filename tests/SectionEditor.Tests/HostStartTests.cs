@@ -3,7 +3,8 @@ using QuaraNo.Cms.Portal;
 
 namespace SectionEditor.Tests;
 
-public class HostStartTests(ExampleHost host) : IClassFixture<ExampleHost>
+[Collection(nameof(ExampleHost))]
+public class HostStartTests(ExampleHost host)
 {
 	[Fact]
 	public async Task StartRegistersTheTabAndCataloguesTheBodyClassSection()

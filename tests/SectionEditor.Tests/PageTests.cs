@@ -10,7 +10,8 @@ using QuaraNo.Orm.Entities;
 namespace SectionEditor.Tests;
 
 /// <summary>The public page renders a node's sections.</summary>
-public class PageTests(ExampleHost host) : IClassFixture<ExampleHost>
+[Collection(nameof(ExampleHost))]
+public class PageTests(ExampleHost host)
 {
 	[Fact]
 	public async Task ThePageBodyCarriesTheClassesOfItsBodyClassSections()

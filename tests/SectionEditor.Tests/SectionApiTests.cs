@@ -6,7 +6,8 @@ using QuaraNo.Orm.Entities;
 namespace SectionEditor.Tests;
 
 /// <summary>Loading and saving a page's sections through the host's HTTP API.</summary>
-public class SectionApiTests(ExampleHost host) : IClassFixture<ExampleHost>
+[Collection(nameof(ExampleHost))]
+public class SectionApiTests(ExampleHost host)
 {
 	private const string BodyClass = ExampleHost.BodyClassUid;
 
