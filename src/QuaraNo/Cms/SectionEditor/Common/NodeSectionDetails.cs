@@ -36,7 +36,7 @@ namespace QuaraNo.Cms.SectionEditor.Common
 		public SectionViewDescriptor ViewRenderer { get; set; }
 
 		/// <summary>
-		/// Stored as JSON in the node's serialized value and kept out of binding and data
+		/// Stored as JSON in the node's Article column and kept out of binding and data
 		/// contracts; the client sends ViewModel instead.
 		/// </summary>
 		[BindNever]
