@@ -39,11 +39,13 @@ namespace QuaraNo.Orm.Entities
 		public EntityProjector<T> Add<TValue>(Expression<Func<T, TValue>> member, Func<object, RowValues, TValue> compute)
 		{
 			var names = new List<string>();
+			PropertyInfo property = null;
 			var expression = member.Body;
 			while (expression is not ParameterExpression)
 			{
 				if (expression is MemberExpression m)
 				{
+					property ??= (PropertyInfo)m.Member;
 					names.Insert(0, m.Member.Name);
 					expression = m.Expression;
 				}
@@ -52,7 +54,6 @@ namespace QuaraNo.Orm.Entities
 				else
 					expression = ((UnaryExpression)expression).Operand;
 			}
-			var property = (PropertyInfo)((MemberExpression)StripConvert(member.Body)).Member;
 			_computed.Add((string.Join(".", names.Take(names.Count - 1)), property, (o, v) => compute(o, v)));
 			return this;
 		}
@@ -90,8 +91,6 @@ namespace QuaraNo.Orm.Entities
 			}
 			return result;
 		}
-
-		private static Expression StripConvert(Expression e) => e is UnaryExpression u ? u.Operand : e;
 
 		private class Shape
 		{
