@@ -48,7 +48,7 @@ public class PageTests(ExampleHost host)
 	}
 
 	[Fact]
-	public void YoutubeHelpersWriteTheFrameForTheRequestsHostWithFullScreenOnlyWhenAsked()
+	public void YoutubeHelpersWriteTheFrameForTheRequestsHostWithAutoplayAndFullScreenOnlyWhenAsked()
 	{
 		var services = new ServiceCollection().AddCmsHost(null).BuildServiceProvider();
 		var httpContext = new DefaultHttpContext { RequestServices = services };
@@ -61,6 +61,9 @@ public class PageTests(ExampleHost host)
 		Assert.StartsWith("<iframe id=\"v51L4PAkz0Q\" ", plain);
 		Assert.Contains(" src=\"https://www.youtube-nocookie.com/embed/v51L4PAkz0Q?origin=https://themes.example\"", plain);
 		Assert.DoesNotContain("allowfullscreen", plain, StringComparison.OrdinalIgnoreCase);
+		Assert.DoesNotContain("autoplay=1", plain);
+		var autoPlay = html.YoutubeIframe("v51L4PAkz0Q", null, null, null, null, true, false);
+		Assert.Contains(" src=\"https://www.youtube-nocookie.com/embed/v51L4PAkz0Q?origin=https://themes.example&amp;autoplay=1\"", autoPlay);
 		var full = html.YoutubeIframe("v51L4PAkz0Q", null, "video", null, "Trailer", false, true);
 		Assert.Single(full.Split(' '), a => a.StartsWith("allowfullscreen", StringComparison.OrdinalIgnoreCase));
 		Assert.Contains(" class=\"video\" title=\"Trailer\"", full);

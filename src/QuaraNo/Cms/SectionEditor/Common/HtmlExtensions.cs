@@ -63,8 +63,8 @@ namespace QuaraNo.Cms.SectionEditor.Common
 				attributes.Add("allowfullscreen", null);
 			}
 
-			// Origin uses the current request's domain and always https.
-			var url = $"https://www.youtube-nocookie.com/embed/{youtubeId}?origin=https://{requestContext.DomainDns.Dns}";
+			// Origin uses the current request's domain and always https; autoplay only when asked.
+			var url = $"https://www.youtube-nocookie.com/embed/{youtubeId}?origin=https://{requestContext.DomainDns.Dns}" + (autoPlay ? "&autoplay=1" : "");
 			attributes.Add("src", url);
 			attributes.Add("frameborder", "0");
 			attributes.Add("allow", "accelerometer; autoplay; encrypted-media; gyroscope; picture-in-picture");
