@@ -201,7 +201,7 @@ namespace QuaraNo.Orm.Entities
 			lock (MemoryDatabase.Lock)
 			{
 				var rows = MemoryDatabase.Rows(entity.Table);
-				var row = rows.FirstOrDefault(r => Values.Same(r["Id"], entity.RowId));
+				var row = RowOf(rows, entity);
 				if (row == null) return false;
 				Remove(rows, row);
 				return true;
@@ -225,7 +225,7 @@ namespace QuaraNo.Orm.Entities
 			lock (MemoryDatabase.Lock)
 			{
 				var rows = MemoryDatabase.Rows(entity.Table);
-				var row = entity.RowId == null ? null : rows.FirstOrDefault(r => Values.Same(r["Id"], entity.RowId));
+				var row = RowOf(rows, entity);
 				if (row == null)
 				{
 					entity.Columns["Id"] = entity.RowId ?? MemoryDatabase.NextId(entity.Table);
@@ -271,6 +271,10 @@ namespace QuaraNo.Orm.Entities
 					.ToList();
 			}
 		}
+
+		/// <summary>The stored row of the entity; none for an entity without an Id.</summary>
+		private static Dictionary<string, object> RowOf(List<Dictionary<string, object>> rows, Entity entity) =>
+			rows.FirstOrDefault(r => Values.Same(r["Id"], entity.RowId));
 
 		private static List<Dictionary<string, object>> Matching(Table table, Condition condition) =>
 			MemoryDatabase.Rows(table).Where(r => condition.Test(Combine(new RowValues(), table, r))).ToList();
