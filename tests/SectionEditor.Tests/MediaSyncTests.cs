@@ -34,7 +34,7 @@ public class MediaSyncTests
 		var section = SectionLinkedTo(entityHelper, 901, 902);
 
 		var content = new SectionContent { ContentType = (int)SectionContent.SectionContentType.Image, Background = Media(901) };
-		Assert.False(content.SyncMedia(RequestContext, entityHelper, section));
+		Assert.True(content.SyncMedia(RequestContext, entityHelper, section));
 		Assert.Equal([901u], Links(entityHelper, section));
 
 		content.Background = Media(903);

@@ -37,7 +37,7 @@ public class PageTests(ExampleHost host)
 		await ExampleHost.PostOk(client, "SectionDetailsSave", new
 		{
 			PkNode = page,
-			Sections = new object[] { new { SectionUID = gone.Guid.ToString() }, new { SectionUID = ExampleHost.BodyClassUid, ViewModel = new { Class = "dark" } } }
+			Sections = new object[] { new { SectionUID = gone.Guid.ToString(), ViewModel = new { Text = "hello" } }, new { SectionUID = ExampleHost.BodyClassUid, ViewModel = new { Class = "dark" } } }
 		});
 
 		var html = await host.CreateClient().GetStringAsync("/Page/" + page);

@@ -60,8 +60,10 @@ namespace QuaraNo.Cms.SectionEditor.Common
 
 			foreach (var unmatched in allExistingMedia)
 			{
-				// Delete results are not counted, so removals alone return false.
-				entityHelper.Delete(unmatched);
+				if (entityHelper.Delete(unmatched))
+				{
+					changesDone++;
+				}
 			}
 
 			return changesDone > 0;

@@ -306,7 +306,7 @@ public class SectionEditorService : ICacheControl, ICmsService
     public virtual bool Save(CmsRequestContext requestContext, EntityHelper entityHelper, NodeSectionContainerModel container)
     {
         // Start transaction.
-        var transaction = entityHelper.InTransaction ? null : entityHelper.Transaction();
+        using var transaction = entityHelper.InTransaction ? null : entityHelper.Transaction();
        
         var sections = SectionViewDescriptors(requestContext);
                 // No null check is made, so a PkNode with no matching node fails on nodeEntity.Id.
@@ -323,11 +323,12 @@ public class SectionEditorService : ICacheControl, ICmsService
 
             if (sectionDescriptorType != null)
             {
-                var sectionEntity = !sectionDetails.Id.HasValue ? new NodeEntity() { 
+                // An Id no longer among the node's sections (a stale entry) is stored as a new section.
+                var sectionEntity = (sectionDetails.Id.HasValue ? existingNodeSections.FirstOrDefault(s => s.Id == sectionDetails.Id) : null) ?? new NodeEntity() { 
                     PkId = nodeEntity.Id,
                     ContentType = eNodeContentType.Section,
                     DateCreated = DateTime.Now
-                } : existingNodeSections.FirstOrDefault(s => s.Id == sectionDetails.Id);
+                };
 
                 // One stored section can back only one submitted entry; a duplicate Id would let
                 // one row be written twice and the other copy vanish from the taken list.
@@ -343,7 +344,7 @@ public class SectionEditorService : ICacheControl, ICmsService
 
                 // Create an intermediate instance of the ViewModel to avoid delete of this model from within the Section View Module.
                 // If no ViewModel is passed, than fallback to the default of the current view.
-                object viewModelInstance = (sectionDetails.ViewModel != null && sectionDescriptorType.ViewModelType != typeof(object) && sectionDetails.ViewModel is JObject jObject && jObject.HasValues)
+                object viewModelInstance = (sectionDetails.ViewModel != null && sectionDescriptorType.ViewModelType != null && sectionDescriptorType.ViewModelType != typeof(object) && sectionDetails.ViewModel is JObject jObject && jObject.HasValues)
                     ? ((JToken)jObject).ToObject(sectionDescriptorType.ViewModelType)
                     : null;
 
@@ -383,7 +384,8 @@ public class SectionEditorService : ICacheControl, ICmsService
         }
 
         // A transaction is only committed here when this call opened it; when the caller already
-        // holds one, committing stays with the caller.
+        // holds one, committing stays with the caller. One this call opened and did not commit is
+        // rolled back when it is disposed.
         if (transaction != null)
         {
             entityHelper.Commit();
